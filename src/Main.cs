@@ -117,7 +117,8 @@ namespace SYDANIX
 
             // Navigate only after both handlers are attached, so the first completion is not
             // missed.
-            webView.CoreWebView2.Navigate("https://sydanix.example");
+            // SYDANIX_PORTAL points the portal elsewhere, such as at a copy on this machine.
+            webView.CoreWebView2.Navigate(System.Environment.GetEnvironmentVariable("SYDANIX_PORTAL") ?? "https://sydanix.example");
         }
 
         protected override void Dispose(bool disposing)
